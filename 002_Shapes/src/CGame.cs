@@ -509,6 +509,28 @@ namespace Shapes
             }
         }
 
+        /// <summary>
+        /// Splits the client area below the toolbar into the score strip along the bottom and the
+        /// game area above it, inset by BORDER_OFFSET and cut to a whole number of cells.
+        /// </summary>
+        private void LayoutWindow(Rectangle rectClient)
+        {
+            int iScoreHeight = rectClient.Height / SCORE_DIV;
+            m_rectScore = new Rectangle(rectClient.Left, rectClient.Bottom - iScoreHeight,
+                                        rectClient.Width, iScoreHeight);
+
+            Rectangle rectGame = new Rectangle(rectClient.Left, rectClient.Top,
+                                               rectClient.Width, rectClient.Height - iScoreHeight);
+            rectGame.Inflate(-BORDER_OFFSET, -BORDER_OFFSET);
+
+            int iRows = m_gameSerial.m_pMatrix.GetRows();
+            int iColumns = m_gameSerial.m_pMatrix.GetColumns();
+            m_iWidthShape = rectGame.Width / iColumns;
+            m_iHeightShape = rectGame.Height / iRows;
+            m_rectGame = new Rectangle(rectGame.Left, rectGame.Top,
+                                       m_iWidthShape * iColumns, m_iHeightShape * iRows);
+        }
+
         private Color GetTextColor()
         {
             COptions options = new COptions();

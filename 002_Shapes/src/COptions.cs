@@ -57,7 +57,7 @@ namespace Shapes
         {
 			// The array must exist before Load, because Init fills it with the default shape
 			// colours.
-			m_colorShape = new Color[(int)CGrid.ColorIndex.MAX_COLORS];
+			m_colorShape = new Color[(int)CMatrix.eColors.MaxColors];
 
 			Load();
         }
@@ -91,7 +91,7 @@ namespace Shapes
                 m_iMaxScores = (int)rkOptions.GetValue("MaxScores", (int)MaxScore.MaxScoresSuggested);
                 m_strPlayerName = (string)rkOptions.GetValue("PName", "Player");
             	
-                for(int i = 0; i < (int)CGrid.ColorIndex.MAX_COLORS; i++)
+                for(int i = 0; i < (int)CMatrix.eColors.MaxColors; i++)
 				{
 					string strColorShape = "ColorShape" + i;
 					m_colorShape[i] = Color.FromArgb((int)rkOptions.GetValue(strColorShape, InitShapeColors[i].ToArgb()));
@@ -160,7 +160,7 @@ namespace Shapes
 			{
 				rkOptions.SetValue("ColorBkgrnd", m_colorBkgrnd.ToArgb());
 
-				for(int i = 0; i < (int)CGrid.ColorIndex.MAX_COLORS; i++)
+				for(int i = 0; i < (int)CMatrix.eColors.MaxColors; i++)
 				{
 					string strColorShape = "ColorShape" + i;
 					rkOptions.SetValue(strColorShape, m_colorShape[i].ToArgb());
@@ -311,7 +311,7 @@ namespace Shapes
 			m_iMaxScores = (int)MaxScore.MaxScoresSuggested;
 			m_strPlayerName = "Player";
 
-            for (int i = 0; i < (int)CGrid.ColorIndex.MAX_COLORS; i++)
+            for (int i = 0; i < (int)CMatrix.eColors.MaxColors; i++)
 			{
 				m_colorShape[i] = InitShapeColors[i];
 			}

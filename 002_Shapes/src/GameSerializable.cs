@@ -8,7 +8,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 
 
 
-using MyCommon;
+using Common;
 
 
 namespace Shapes

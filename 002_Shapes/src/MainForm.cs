@@ -60,7 +60,7 @@ namespace Shapes
     private int m_iBonusInterval;
     private CFormBonus m_formBonus;
     private int m_iBonusScore;
-    private Common.License.LicenseConstants.EnumLicenseExistence _enumLicExistence = Common.License.LicenseConstants.EnumLicenseExistence.Invalid;
+    private Common.License.LicenseConstants.EnumLicenseExistence _enumLicExistence = Common.License.LicenseConstants.EnumLicenseExistence.eleNoFile;
 
     #region license control 
     private static bool _isLicenseValid = true;
@@ -1047,7 +1047,7 @@ namespace Shapes
     private bool CheckLicenseOnInit()
     {
       bool bLicenseValid = false;
-      Common.License.ProductLicense pl = new Common.License.ProductLicense(Common.License.LicenseConstants.EnumProductLine.ShapesPro);
+      Common.License.ProductLicense pl = new Common.License.ProductLicense(Common.License.LicenseConstants.EnumProductLine.eplShapes);
       bLicenseValid = pl.LicenseFNameExist();
 
       // A licence whose file is missing or empty is treated as absent, and the creation dialog is
@@ -1060,7 +1060,7 @@ namespace Shapes
       if (bLicenseValid == false)
       {
         // Create a new license for Shapes
-        Common.License.FormLicense formLic = new Common.License.FormLicense(Common.License.LicenseConstants.EnumProductLine.ShapesPro, false, this);
+        Common.License.FormLicense formLic = new Common.License.FormLicense(Common.License.LicenseConstants.EnumProductLine.eplShapes, false, this);
         formLic.ShowDialog();
       }
       else
@@ -1073,21 +1073,21 @@ namespace Shapes
 
     private bool CheckLicense()
     {
-      Common.License.ProductLicense pl = new Common.License.ProductLicense(Common.License.LicenseConstants.EnumProductLine.ShapesPro);
+      Common.License.ProductLicense pl = new Common.License.ProductLicense(Common.License.LicenseConstants.EnumProductLine.eplShapes);
       _enumLicExistence = pl.IsValidLicense();
       // An expired licence must be renewed with OK, or startup stops. An Invalid result shows an
       // error and stops startup. Every other result passes.
-      if (_enumLicExistence == Common.License.LicenseConstants.EnumLicenseExistence.ExistButExpired)
+      if (_enumLicExistence == Common.License.LicenseConstants.EnumLicenseExistence.eleTrialExpired)
       {
         // Renew the license
-        Common.License.FormLicense formLic = new Common.License.FormLicense(Common.License.LicenseConstants.EnumProductLine.ShapesPro, true, this);
+        Common.License.FormLicense formLic = new Common.License.FormLicense(Common.License.LicenseConstants.EnumProductLine.eplShapes, true, this);
         if (System.Windows.Forms.DialogResult.OK != formLic.ShowDialog())
         {
           // Don't open the form for empty license
           return false;
         }
       }
-      else if (_enumLicExistence == Common.License.LicenseConstants.EnumLicenseExistence.Invalid)
+      else if (_enumLicExistence == Common.License.LicenseConstants.EnumLicenseExistence.eleNoFile)
       {
         // fatal error during license check
         System.Windows.Forms.MessageBox.Show("A fatal error occurred. Please contact Tortavio Software support. Sorry for the inconvenience.",
@@ -1101,9 +1101,9 @@ namespace Shapes
     private void UpdateLicense()
     {
       // Exit data is written only after a check found the licence existing and valid.
-      if (Common.License.LicenseConstants.EnumLicenseExistence.ExistAndValid == _enumLicExistence)
+      if (Common.License.LicenseConstants.EnumLicenseExistence.eleTrial == _enumLicExistence)
       {
-        Common.License.ProductLicense pl = new Common.License.ProductLicense(Common.License.LicenseConstants.EnumProductLine.ShapesPro);
+        Common.License.ProductLicense pl = new Common.License.ProductLicense(Common.License.LicenseConstants.EnumProductLine.eplShapes);
         pl.UpdateLicenseDataOnExit();
       }
     }

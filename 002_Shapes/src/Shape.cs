@@ -78,6 +78,28 @@ namespace Shapes
             grfx.FillRectangle(pgbr, m_rectShape);
         }
 
+        private void DrawStar(Graphics grfx)
+        {
+            // Ten points alternate between the outer tips, touching the rectangle's edges, and the
+            // inner corners, starting with the tip at the top centre.
+            float fCenterX = m_rectShape.Left + m_rectShape.Width / 2.0f;
+            float fCenterY = m_rectShape.Top + m_rectShape.Height / 2.0f;
+
+            PointF[] pntElements = new PointF[10];
+            for (int i = 0; i < 10; i++)
+            {
+                float fRatio = (0 == i % 2) ? 1.0f : 0.4f;
+                double dAngle = System.Math.PI * (i / 5.0 - 0.5);
+                pntElements[i].X = fCenterX + (float)(fRatio * m_rectShape.Width / 2.0f * System.Math.Cos(dAngle));
+                pntElements[i].Y = fCenterY + (float)(fRatio * m_rectShape.Height / 2.0f * System.Math.Sin(dAngle));
+            }
+
+            PathGradientBrush pgbr = new PathGradientBrush(pntElements);
+            pgbr.CenterColor = Color.White;
+            pgbr.SurroundColors = new Color[] { m_Color };
+            grfx.FillRectangle(pgbr, m_rectShape);
+        }
+
         private void DrawTriangle(Graphics grfx)
         {
             PointF pnt1 = new PointF(m_rectShape.Left + m_rectShape.Width / 2.0f, m_rectShape.Top);
