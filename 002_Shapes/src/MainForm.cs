@@ -78,11 +78,11 @@ namespace Shapes
       if (CheckLicenseOnInit() == true)
       {
         InitializeComponent();
-        int iEnd = Application.ExecutablePath.LastIndexOf("\\");
-        // strAppPath is the executable's folder without a trailing backslash; the resource file is
+        int iEnd = Application.ExecutablePath.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
+        // strAppPath is the executable's folder without a trailing separator; the resource file is
         // read from beside it.
         strAppPath = Application.ExecutablePath.Substring(0, iEnd);
-        m_resourcer = new CResourcerShapes(strAppPath + "\\ShapesRes.txt");
+        m_resourcer = new CResourcerShapes(strAppPath + System.IO.Path.DirectorySeparatorChar + "ShapesRes.txt");
         m_resourcer.Generate();
         COptions options = new COptions();
         this.BackColor = options.GetBkgrndColor();
@@ -847,8 +847,8 @@ namespace Shapes
 
     private void miHowTo_Click(object sender, System.EventArgs e)
     {
-      int iEnd = Application.ExecutablePath.LastIndexOf("\\");
-      string strPath = Application.ExecutablePath.Substring(0, iEnd) + "\\Help.htm";
+      int iEnd = Application.ExecutablePath.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
+      string strPath = Application.ExecutablePath.Substring(0, iEnd) + System.IO.Path.DirectorySeparatorChar + "Help.htm";
       Process.Start("IExplore.exe", strPath);
     }
 
