@@ -28,7 +28,7 @@ namespace Common
 		/// This method opens a dialog for user to pick file to open 
 		/// </summary>
 		/// <returns>true if successfull; false if unsuccessfull.</returns>
-		public bool ReadFile(bool bGameActive, CAbstractResourcer resourcer)
+		public bool ReadFile(bool bGameActive, IGameBase game, CAbstractResourcer resourcer)
 		{
 			m_strFileSelected = "";
 			if ( bGameActive )		// Ask if user wants to save game before opening/reading new file
@@ -41,6 +41,7 @@ namespace Common
 					// Save file if user chooses to save game; else, just continue
 					if ( !WriteFile("ShpFile1.shp", resourcer) )
 						return false;
+					game.Save(m_strFileSelected);
 				}
 			}
 			OpenFileDialog dlgFile = new OpenFileDialog();

@@ -102,6 +102,12 @@ namespace Shapes
 
         public void OnDraw(Graphics grfx)
         {
+            // A game made only to be asked IsGameActive (MainForm.OnOpenGame) has no matrix yet,
+            // and draws nothing while the open dialogs are shown.
+            if(m_gameSerial.m_pMatrix == null)
+            {
+                return;
+            }
             // draw objects
             COptions options = new COptions();
             

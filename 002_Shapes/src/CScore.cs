@@ -68,10 +68,10 @@ namespace Shapes
 
 				if (null != strScore)
 				{
-					// Record layout: 1 imported flag character, 9 timestamp characters, 8 score
-					// characters, then the name; less than 18 characters cannot hold the fixed
+					// Record layout: 1 imported flag character, 10 timestamp characters, 8 score
+					// characters, then the name; less than 19 characters cannot hold the fixed
 					// part.
-					if (18 > strScore.Length)
+					if (19 > strScore.Length)
 					{
 						rkScore.Close();
 						return false;
@@ -79,9 +79,9 @@ namespace Shapes
 					m_asi[i].bImported = (strScore.Substring(0, 1) != "0") ? true : false;
 					// ToInt32 accepts the spaces from the width padding in Save; text that is not
 					// a number throws here, outside any catch.
-					m_asi[i].iTimeStamp = Convert.ToInt32(strScore.Substring(1, 9));
-					m_asi[i].iScore = Convert.ToInt32(strScore.Substring(10, 8));
-					m_asi[i].strName = strScore.Substring(18);
+					m_asi[i].iTimeStamp = Convert.ToInt32(strScore.Substring(1, 10));
+					m_asi[i].iScore = Convert.ToInt32(strScore.Substring(11, 8));
+					m_asi[i].strName = strScore.Substring(19);
 				}
 			}
 			rkScore.Close();
@@ -108,9 +108,9 @@ namespace Shapes
 			for(int i = 0; i < m_iMaxScores && 0 < m_asi[i].iScore; i++)
 			{
 				ScoreItem si = m_asi[i];
-				// A 1 then 8 width fields; for a timestamp of 9 digits the record is 1, 9, 8 wide,
-				// as Load expects.
-				string strScore = string.Format("{0}{1,8}{2,8}{3}", 
+				// A 1, then a 10 and an 8 width field, as Load expects; 10 digits hold every
+				// timestamp AddScore packs.
+				string strScore = string.Format("{0}{1,10}{2,8}{3}", 
 												(true == si.bImported) ? 1 : 0, 
 												si.iTimeStamp,
 												si.iScore,

@@ -588,12 +588,16 @@ namespace Shapes
 			}
 
       Common.COpenSaveShapeFiles openSave = new Common.COpenSaveShapeFiles(".shp");
-      if (true == openSave.ReadFile(m_game.IsGameActive(), m_resourcer))
+      if (true == openSave.ReadFile(m_game.IsGameActive(), m_game, m_resourcer))
       {
         // NewGame runs before Restore so that the board is laid out for the current client area
         // first.
         m_game.NewGame(GetClientRect());
         m_game.Restore(openSave.GetSelectedFile(), GetClientRect());
+        if (bNewGame)
+        {
+          Subscribe(m_game);
+        }
 
         // update buttons
         tbBtnSave.Enabled = true;
@@ -804,7 +808,8 @@ namespace Shapes
 
 		private void miScores_Click(object sender, System.EventArgs e)
 		{
-			CFormScores formScores = new CFormScores(m_game.GetScore(), m_game.GetShapesLeft());
+			CFormScores formScores = (null == m_game) ? new CFormScores(0, 0)
+				: new CFormScores(m_game.GetScore(), m_game.GetShapesLeft());
 			formScores.ShowDialog(this);
 		}
 
