@@ -90,9 +90,12 @@ namespace Shapes
 				string strTitle = MainForm.m_resourcer.GetString( "IDS_GAME_NAME" );
 				
 				// Answering No sets DialogResult to None, so the OK button's own DialogResult does
-				// not close the dialog.
+				// not close the dialog, and returns before anything is saved.
 				if( DialogResult.No == MessageBox.Show( this, strOriginal, strTitle, MessageBoxButtons.YesNo, MessageBoxIcon.Question ) )
+				{
 					this.DialogResult = DialogResult.None;
+					return;
+				}
 				m_bLevelChanged = true;
 			}
 			
@@ -104,7 +107,7 @@ namespace Shapes
 				// Display error box and cancel the click event.
 				string strOriginal = MainForm.m_resourcer.GetString( "IDS_DLGPREFERENCES_INVALIDNBOFGAMES" );
 				string strTitle = MainForm.m_resourcer.GetString( "IDS_GAME_NAME" );
-				string strError = string.Format( strOriginal, COptions.MaxScore.MaxScoresAllowed );
+				string strError = string.Format( strOriginal, (int)COptions.MaxScore.MaxScoresAllowed );
 				MessageBox.Show( this, strError, strTitle, MessageBoxButtons.OK, MessageBoxIcon.Information );
 
 				m_txtScore.Focus();
