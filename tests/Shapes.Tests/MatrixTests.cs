@@ -1,33 +1,18 @@
 using Shapes;
 using Xunit;
 
+/// <summary>The board's rules, on CMatrix alone.</summary>
 public class MatrixTests
 {
-    // Builds a matrix from rows of digits, top row first; '.' is an empty cell.
-    internal static CMatrix Board(params string[] rows)
+    private static CMatrix Board(params string[] rows)
     {
         CMatrix matrix = new CMatrix(rows.Length, rows[0].Length, 3);
-        for (int iRow = 0; iRow < rows.Length; iRow++)
-            for (int iColumn = 0; iColumn < rows[0].Length; iColumn++)
-                matrix.SetColor(iRow, iColumn, rows[iRow][iColumn] == '.' ? CMatrix.iInvalidColor : rows[iRow][iColumn] - '0');
         matrix.Subscribe(new CShapesEvents());
-        return matrix;
-    }
-
-    internal static string[] Rows(CMatrix matrix)
-    {
-        string[] rows = new string[matrix.GetRows()];
-        for (int iRow = 0; iRow < matrix.GetRows(); iRow++)
-            for (int iColumn = 0; iColumn < matrix.GetColumns(); iColumn++)
-            {
-                int iColor = matrix.GetColor(iRow, iColumn);
-                rows[iRow] += iColor == CMatrix.iInvalidColor ? "." : iColor.ToString();
-            }
-        return rows;
+        return GameTest.Fill(matrix, rows);
     }
 
     [Fact]
-    public void Move_RemovesGroup_DropsAndClosesColumns_ScoresTriangularNumber()
+    public void RemoveShape_RemovesTheGroup_DropsTheColumns_ClosesThemLeft_ScoresTheTriangularNumber()
     {
         CMatrix matrix = Board("101",
                                "101",
@@ -35,8 +20,58 @@ public class MatrixTests
 
         Assert.Equal(4, matrix.RemoveShape(2, 1));
 
-        Assert.Equal(new[] { ".1.", "11.", "11." }, Rows(matrix));
+        Assert.Equal(new[] { ".1.", "11.", "11." }, GameTest.Rows(matrix));
         Assert.Equal(10, matrix.GetScore());
         Assert.Equal(1, matrix.GetMoves());
+    }
+
+    [Fact]
+    public void RemoveShape_FillsAGapInsideAColumn_AndShiftsPastSeveralEmptyColumns()
+    {
+        CMatrix matrix = Board("01120",
+                               "01112",
+                               "01101");
+
+        Assert.Equal(7, matrix.RemoveShape(0, 1));
+
+        Assert.Equal(new[] { "0.0..", "022..", "001.." }, GameTest.Rows(matrix));
+        Assert.Equal(28, matrix.GetScore());
+        Assert.False(matrix.MatrixEmpty());
+    }
+
+    [Fact]
+    public void RemoveShape_ClearingTheBoardAdds500()
+    {
+        CMatrix matrix = Board("11",
+                               "11");
+
+        matrix.RemoveShape(0, 0);
+
+        Assert.True(matrix.MatrixEmpty());
+        Assert.Equal(10 + 500, matrix.GetScore());
+        Assert.Equal(0, matrix.GetShapesLeft());
+        Assert.True(matrix.EndOfGame());
+    }
+
+    [Fact]
+    public void CanRemoveShape_NeedsANeighbourOfTheSameColour_NeverOnAnEmptyCell()
+    {
+        CMatrix matrix = Board("00.",
+                               "12.",
+                               "121");
+
+        Assert.True(matrix.CanRemoveShape(0, 1));
+        Assert.True(matrix.CanRemoveShape(2, 0));
+        Assert.True(matrix.CanRemoveShape(1, 1));
+        Assert.False(matrix.CanRemoveShape(2, 2));
+        Assert.False(matrix.CanRemoveShape(0, 2));
+    }
+
+    [Fact]
+    public void EndOfGame_OnlyWhenNoGroupIsLeft()
+    {
+        Assert.True(Board("01.", "10.").EndOfGame());
+        Assert.False(Board("01.", "11.").EndOfGame());
+        Assert.False(Board("0..", "0..", "12.").EndOfGame());
     }
 }

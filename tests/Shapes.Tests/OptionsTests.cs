@@ -1,0 +1,235 @@
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using Shapes;
+using Xunit;
+
+/// <summary>The Options dialogs, and the settings and scores they keep.</summary>
+public class OptionsTests : GameTest
+{
+    private static string[] Items(ListView list)
+    {
+        return list.Items.Cast<ListViewItem>()
+            .Select(i => string.Join(" ", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text))).ToArray();
+    }
+
+    [Fact]
+    public void Colors_OkSavesAndRepaints_CancelKeepsTheOldOnes()
+    {
+        MainForm form = StartGame();
+        Answer("OK", f => { ((CFormColors)f).ColorBkgrnd = Color.Navy; ((CFormColors)f).ColorShape5 = Color.Orange; });
+
+        Click(form, "miColors_Click");
+
+        COptions options = new COptions();
+        Assert.Equal(Color.Navy.ToArgb(), options.GetBkgrndColor().ToArgb());
+        Assert.Equal(Color.Orange.ToArgb(), options.GetShapeColor(4).ToArgb());
+        Assert.Equal(Color.Navy.ToArgb(), form.BackColor.ToArgb());
+
+        Answer("Cancel", f => ((CFormColors)f).ColorBkgrnd = Color.Pink);
+        Click(form, "miColors_Click");
+        Assert.Equal(Color.Navy.ToArgb(), new COptions().GetBkgrndColor().ToArgb());
+        Assert.Equal(Color.Navy.ToArgb(), form.BackColor.ToArgb());
+    }
+
+    [Fact]
+    public void Scores_ATabPerLevelListsTheStoredScores_SelectAll_UnselectAll_DeleteAfterConfirming()
+    {
+        CScore easy = new CScore();
+        easy.Load((int)COptions.Level.Easy, 8);
+        easy.AddScore(40, "Ann");
+        easy.AddScore(90, "Bob");
+        easy.Save();
+        CScore moderate = new CScore();
+        moderate.Load((int)COptions.Level.Moderate, 8);
+        moderate.AddScore(7, "Cid");
+        moderate.Save();
+        MainForm form = StartGame();
+        string[] tabs = null, moderateRows = null, easyRows = null, afterDelete = null;
+        int iSelected = 0, iUnselected = -1;
+        string strConfirm = null;
+        OnModal(f =>
+        {
+            TabControl tabControl = Find<TabControl>(f);
+            ListView list = Find<ListView>(f);
+            tabs = tabControl.TabPages.Cast<TabPage>().Select(p => p.Text).ToArray();
+            moderateRows = Items(list);
+            tabControl.SelectedIndex = 0;
+            easyRows = Items(list);
+            Press(f, "Select All");
+            iSelected = list.SelectedItems.Count;
+            Press(f, "Unselect All");
+            iUnselected = list.SelectedItems.Count;
+            list.Items[0].Selected = true;
+            Answer("Yes", box => strConfirm = MessageText(box));
+            Press(f, "Delete");
+            afterDelete = Items(list);
+            Press(f, "Close");
+        });
+
+        Click(form, "miScores_Click");
+
+        Assert.Equal(new[] { "Easy", "Moderate", "Hard" }, tabs);
+        Assert.Equal(new[] { "1. Cid 7" }, moderateRows);
+        Assert.Equal(new[] { "1. Bob 90", "2. Ann 40" }, easyRows);
+        Assert.Equal(2, iSelected);
+        Assert.Equal(0, iUnselected);
+        Assert.Equal("Do you really want to delete selected scores?", strConfirm);
+        Assert.Equal(new[] { "1. Ann 40" }, afterDelete);
+        easy = new CScore();
+        easy.Load((int)COptions.Level.Easy, 8);
+        Assert.Equal(new[] { 40, 0 }, new[] { easy.GetScore(0).iScore, easy.GetScore(1).iScore });
+    }
+
+    [Fact]
+    public void Scores_OpenWithNoGame_WithoutAScoreLine()
+    {
+        MainForm form = StartGame();
+        Click(form, "miClose_Click");
+        string strScore = null;
+        Answer("Close", f => strScore = ((Label)Get(f, "m_labelScore")).Text);
+
+        Click(form, "miScores_Click");
+
+        Assert.Equal("", strScore);
+    }
+
+    [Fact]
+    public void GameSettings_SavesNameSoundTapAndScores_ALevelChangeAsks_NoStays_YesStartsANewGame()
+    {
+        MainForm form = StartGame();
+        CGame game = form.m_game;
+        string strQuestion = null;
+        bool bStayed = false;
+        COptions.Level levelAfterNo = COptions.Level.Unknown;
+        OnModal(f =>
+        {
+            Find<TextBox>(f, t => "m_txtPName" == t.Name).Text = "Zoe";
+            Find<TextBox>(f, t => "m_txtScore" == t.Name).Text = "12";
+            Find<CheckBox>(f, c => "m_checkSound" == c.Name).Checked = false;
+            Find<CheckBox>(f, c => "m_checkTap" == c.Name).Checked = true;
+            Find<RadioButton>(f, r => "m_radioEasy" == r.Name).Checked = true;
+            Answer("No", box => strQuestion = MessageText(box));
+            Press(f, "OK");
+            bStayed = f.Visible;
+            levelAfterNo = new COptions().GetLevel();
+            Answer("Yes");
+            Press(f, "OK");
+        });
+
+        Click(form, "m_miSettings_Click");
+
+        Assert.Equal("Level changed and required a new game. Do you want to continue?", strQuestion);
+        Assert.True(bStayed);
+        Assert.Equal(COptions.Level.Moderate, levelAfterNo);
+        COptions options = new COptions();
+        Assert.Equal(COptions.Level.Easy, options.GetLevel());
+        Assert.Equal("Zoe", options.GetPlayerName());
+        Assert.False(options.GetSound());
+        Assert.True(options.GetDoubleTap());
+        Assert.Equal(12, options.GetMaxScores());
+        Assert.NotSame(game, form.m_game);
+        Assert.Equal(5, Matrix(form.m_game).GetRows());
+    }
+
+    [Fact]
+    public void GameSettings_ANumberOfScoresThatIsNoNumberOrOver40_ShowsAMessage_AndTheDialogStays()
+    {
+        MainForm form = StartGame();
+        List<string> messages = new List<string>();
+        bool bStayed = true;
+        OnModal(f =>
+        {
+            foreach (string strScores in new[] { "ab", "41" })
+            {
+                Find<TextBox>(f, t => "m_txtScore" == t.Name).Text = strScores;
+                Answer("OK", box => messages.Add(MessageText(box)));
+                Press(f, "OK");
+                bStayed &= f.Visible;
+            }
+            Press(f, "Cancel");
+        });
+
+        Click(form, "m_miSettings_Click");
+
+        Assert.Equal(2, messages.Count);
+        Assert.Contains("bigger then the maximum number allowed (40)", messages[0]);
+        Assert.True(bStayed);
+        Assert.Equal(8, new COptions().GetMaxScores());
+    }
+
+    [Fact]
+    public void Shapes_OkSavesTheChosenShape_AndTheBoardIsRedrawn()
+    {
+        MainForm form = StartGame();
+        bool bPainted = false;
+        Answer("Ok", f => { Find<RadioButton>(f, r => "m_radioStar" == r.Name).PerformClick(); form.Paint += (s, e) => bPainted = true; });
+
+        Click(form, "m_miShapes_Click");
+        Application.DoEvents();
+
+        Assert.Equal(COptions.ShapeType.estStar, new COptions().GetShapeType());
+        Assert.True(bPainted);
+    }
+
+    [Fact]
+    public void Options_DefaultsWithNothingStored_SavedValuesReadBack_ALevelOutOfRangeIsReportedFalse()
+    {
+        COptions options = new COptions();
+        Assert.False(options.Load());
+        Assert.Equal(COptions.Level.Moderate, options.GetLevel());
+        Assert.True(options.GetSound());
+        Assert.False(options.GetDoubleTap());
+        Assert.Equal(COptions.ShapeType.estCircle, options.GetShapeType());
+        Assert.Equal(Color.Cornsilk.ToArgb(), options.GetBkgrndColor().ToArgb());
+        Assert.Equal(Color.Green.ToArgb(), options.GetShapeColor(0).ToArgb());
+        Assert.Equal("Player", options.GetPlayerName());
+        Assert.Equal(8, options.GetMaxScores());
+
+        options.SetLevel(COptions.Level.Hard);
+        options.SetPlayerName("Ann");
+        options.SetMaxScores(20);
+        options.SetSound(false);
+        options.SetShapeType(COptions.ShapeType.estHexagon);
+        options.SetBkgrndColor(Color.Navy);
+        options.SetShapeColor(7, Color.Orange);
+        Assert.True(options.SaveGameSettings() && options.SaveColors() && options.SaveShapeType());
+
+        COptions back = new COptions();
+        Assert.True(back.Load());
+        Assert.Equal(new[] { 15, 15, 5 }, new[] { back.GetRows(), back.GetColumns(), back.GetColors() });
+        Assert.Equal("Ann", back.GetPlayerName());
+        Assert.Equal(20, back.GetMaxScores());
+        Assert.False(back.GetSound());
+        Assert.Equal(COptions.ShapeType.estHexagon, back.GetShapeType());
+        Assert.Equal(Color.Navy.ToArgb(), back.GetBkgrndColor().ToArgb());
+        Assert.Equal(Color.Orange.ToArgb(), back.GetShapeColor(7).ToArgb());
+
+        back.SetLevel((COptions.Level)3);
+        back.SaveGameSettings();
+        Assert.False(new COptions().Load());
+    }
+
+    [Fact]
+    public void Score_InsertsInOrder_KeepsTheListBound_SkipsADuplicate_Deletes()
+    {
+        CScore score = new CScore();
+        score.Load(0, 3);
+
+        Assert.True(score.InsertScore(50, "B", 1, false));
+        Assert.True(score.InsertScore(70, "A", 2, false));
+        Assert.True(score.InsertScore(60, "C", 3, false));
+        Assert.False(score.InsertScore(40, "D", 4, false));
+        Assert.True(score.InsertScore(65, "E", 5, false));
+        Assert.False(score.InsertScore(65, "E", 5, false));
+        Assert.Equal(new[] { "A", "E", "C" }, Enumerable.Range(0, 3).Select(i => score.GetScore(i).strName));
+        Assert.Equal(3, score.GetScoreIndex(10));
+
+        score.Save();
+        score.DeleteScore(0);
+        CScore back = new CScore();
+        back.Load(0, 3);
+        Assert.Equal(new[] { 65, 60, 0 }, Enumerable.Range(0, 3).Select(i => back.GetScore(i).iScore));
+    }
+}
