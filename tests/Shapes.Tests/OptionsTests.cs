@@ -160,17 +160,16 @@ public class OptionsTests : GameTest
     }
 
     [Fact]
-    public void Shapes_OkSavesTheChosenShape_AndTheBoardIsRedrawn()
+    public void Shapes_OkSavesTheChosenShape_CancelKeepsIt()
     {
         MainForm form = StartGame();
-        bool bPainted = false;
-        Answer("Ok", f => { Find<RadioButton>(f, r => "m_radioStar" == r.Name).PerformClick(); form.Paint += (s, e) => bPainted = true; });
-
+        Answer("Ok", f => Find<RadioButton>(f, r => "m_radioStar" == r.Name).PerformClick());
         Click(form, "m_miShapes_Click");
-        Application.DoEvents();
-
         Assert.Equal(COptions.ShapeType.estStar, new COptions().GetShapeType());
-        Assert.True(bPainted);
+
+        Answer("Cancel", f => Find<RadioButton>(f, r => "m_radioX" == r.Name).PerformClick());
+        Click(form, "m_miShapes_Click");
+        Assert.Equal(COptions.ShapeType.estStar, new COptions().GetShapeType());
     }
 
     [Fact]

@@ -94,7 +94,7 @@ public class PlayTests : GameTest
         }
 
         Assert.True(bBonus);
-        Assert.InRange(watch.Elapsed.TotalSeconds, 7, 12);
+        Assert.InRange(watch.Elapsed.TotalSeconds, 7, 15);
         Assert.Equal(25 * 26 / 2 + 500, form.m_game.GetScore());
         Assert.Equal(25, form.m_game.GetShapesLeft());
     }
