@@ -8,9 +8,6 @@ using Xunit;
 /// <summary>Saving and opening games, and the serialization helpers.</summary>
 public class FileTests : GameTest
 {
-    private static readonly string[] OneGroup = { "01010", "10101", "01010", "20101", "22010" };
-    private static readonly string[] LastMove = { "12212", "21201", "02012", "20121", "12012" };
-
     /// <summary>Types the file's full name into the next file dialog and presses Open.</summary>
     private void PickFile(string strName)
     {

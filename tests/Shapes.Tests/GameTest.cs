@@ -16,6 +16,20 @@ using Shapes;
 public abstract class GameTest : IDisposable
 {
     protected readonly string m_strFolder;
+    // Easy boards. One group: the three 2s at the bottom left; every other shape is alone.
+    protected static readonly string[] OneGroup = { "01010",
+                                                    "10101",
+                                                    "01010",
+                                                    "20101",
+                                                    "22010" };
+
+    // One group, the 2s at the top, whose removal leaves no other: the last move of a game.
+    protected static readonly string[] LastMove = { "12212",
+                                                    "21201",
+                                                    "02012",
+                                                    "20121",
+                                                    "12012" };
+
     private MainForm m_form;
     private static readonly List<Timer> s_timers = new List<Timer>();
     private static Exception s_failure;

@@ -6,20 +6,6 @@ using Xunit;
 /// <summary>Moves, the end of a game, the bonus round, undo and redo, new and close.</summary>
 public class PlayTests : GameTest
 {
-    // One group: the three 2s at the bottom left; every other shape is alone.
-    private static readonly string[] OneGroup = { "01010",
-                                                  "10101",
-                                                  "01010",
-                                                  "20101",
-                                                  "22010" };
-
-    // One group (the 2s at the top) whose removal leaves no other.
-    private static readonly string[] LastMove = { "12212",
-                                                  "21201",
-                                                  "02012",
-                                                  "20121",
-                                                  "12012" };
-
     [Fact]
     public void Move_AClickOnAGroupRemovesIt_TheColumnsDrop_TheScoreGrows_ALoneShapeDoesNothing()
     {
