@@ -89,8 +89,7 @@ namespace Shapes
 				string strOriginal = MainForm.m_resourcer.GetString( "IDS_DLGPREFERENCES_LEVELCHANGED" );
 				string strTitle = MainForm.m_resourcer.GetString( "IDS_GAME_NAME" );
 				
-				// Answering No sets DialogResult to None, so the OK button's own DialogResult does
-				// not close the dialog, and returns before anything is saved.
+				// Answering No keeps the dialog open and returns before anything is saved.
 				if( DialogResult.No == MessageBox.Show( this, strOriginal, strTitle, MessageBoxButtons.YesNo, MessageBoxIcon.Question ) )
 				{
 					this.DialogResult = DialogResult.None;
@@ -132,6 +131,9 @@ namespace Shapes
 			options.SetMaxScores( iScore );
 			// Written once, after all setters, so the settings are stored together.
 			options.SaveGameSettings();
+			// Only a click that passed every check closes the dialog; the button has no
+			// DialogResult of its own.
+			this.DialogResult = DialogResult.OK;
 		}
 
 
@@ -310,7 +312,6 @@ namespace Shapes
 			m_lblScore.Text = "Number of scores (max 40):";
 
 			// m_btnOk. 
-			m_btnOk.DialogResult = System.Windows.Forms.DialogResult.OK;
 			m_btnOk.Location = new System.Drawing.Point( 64, 336 );
 			m_btnOk.Name = "m_btnOk";
 			m_btnOk.TabIndex = 4;

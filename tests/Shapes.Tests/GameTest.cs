@@ -172,12 +172,27 @@ public abstract class GameTest : IDisposable
     protected static void OnModal(Action<Form> action)
     {
         Form[] before = Application.OpenForms.Cast<Form>().ToArray();
+        OnTick(() => Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible && !before.Contains(f)), action);
+    }
+
+    /// <summary>
+    /// Runs action on this modal window from a later tick of its message loop, once the handler
+    /// that runs now has returned: Mono ends a modal loop only between messages, so a dialog that
+    /// is closing still looks shown until then. A dialog that has closed never runs it.
+    /// </summary>
+    protected static void Then(Form modal, Action action)
+    {
+        OnTick(() => modal, f => action());
+    }
+
+    private static void OnTick(Func<Form> find, Action<Form> action)
+    {
         Timer timer = new Timer();
         s_timers.Add(timer);
         timer.Interval = 50;
         timer.Tick += (s, e) =>
         {
-            Form modal = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible && !before.Contains(f));
+            Form modal = find();
             if (null == modal) return;
             timer.Stop();
             try { action(modal); }

@@ -37,8 +37,7 @@ public class LicenseTests : GameTest
             Find<TextBox>(f).Text = "WRONG";
             Answer("OK", box => strMessage = MessageText(box));
             Press(f, "OK");
-            bStayed = f.Visible && DialogResult.None == f.DialogResult;
-            Press(f, "Cancel");
+            Then(f, () => { bStayed = f.Visible; Press(f, "Cancel"); });
         });
 
         Assert.Equal(DialogResult.Cancel, dialog.ShowDialog());

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
@@ -112,10 +113,13 @@ public class OptionsTests : GameTest
             Find<RadioButton>(f, r => "m_radioEasy" == r.Name).Checked = true;
             Answer("No", box => strQuestion = MessageText(box));
             Press(f, "OK");
-            bStayed = f.Visible;
-            levelAfterNo = new COptions().GetLevel();
-            Answer("Yes");
-            Press(f, "OK");
+            Then(f, () =>
+            {
+                bStayed = f.Visible;
+                levelAfterNo = new COptions().GetLevel();
+                Answer("Yes");
+                Press(f, "OK");
+            });
         });
 
         Click(form, "m_miSettings_Click");
@@ -138,24 +142,29 @@ public class OptionsTests : GameTest
     {
         MainForm form = StartGame();
         List<string> messages = new List<string>();
-        bool bStayed = true;
+        int iStayed = 0;
+        Action<Form, string> enter = (f, strScores) =>
+        {
+            Find<TextBox>(f, t => "m_txtScore" == t.Name).Text = strScores;
+            Answer("OK", box => messages.Add(MessageText(box)));
+            Press(f, "OK");
+        };
         OnModal(f =>
         {
-            foreach (string strScores in new[] { "ab", "41" })
+            enter(f, "ab");
+            Then(f, () =>
             {
-                Find<TextBox>(f, t => "m_txtScore" == t.Name).Text = strScores;
-                Answer("OK", box => messages.Add(MessageText(box)));
-                Press(f, "OK");
-                bStayed &= f.Visible;
-            }
-            Press(f, "Cancel");
+                iStayed += f.Visible ? 1 : 0;
+                enter(f, "41");
+                Then(f, () => { iStayed += f.Visible ? 1 : 0; Press(f, "Cancel"); });
+            });
         });
 
         Click(form, "m_miSettings_Click");
 
         Assert.Equal(2, messages.Count);
         Assert.Contains("bigger then the maximum number allowed (40)", messages[0]);
-        Assert.True(bStayed);
+        Assert.Equal(2, iStayed);
         Assert.Equal(8, new COptions().GetMaxScores());
     }
 

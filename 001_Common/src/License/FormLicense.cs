@@ -155,7 +155,6 @@ namespace Common.License
             // 
             // button1
             // 
-            this.button1.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.button1.Location = new System.Drawing.Point(88, 160);
             this.button1.Name = "button1";
             this.button1.TabIndex = 8;
