@@ -981,8 +981,8 @@ namespace Shapes
     /// The first tick has the bonus dialog opened modally as soon as the handler returns; a timer
     /// does not re-enter a Tick handler that is still running. The timer keeps firing while that
     /// dialog's message loop runs, and those later ticks only count up. On the third count the
-    /// timer stops, the dialog is disposed and a new game starts with the stored bonus score. With
-    /// the 3000 ms interval, this is about 9 s.
+    /// timer stops, the dialog is closed and disposed and a new game starts with the stored bonus
+    /// score. With the 3000 ms interval, this is about 9 s.
     /// </summary>
     private void TimerOnTick(Object obj, EventArgs ea) 
     {
@@ -998,6 +998,7 @@ namespace Shapes
       if (3 <= m_iBonusInterval)
       {
         m_timerBonus.Enabled = false;
+        m_formBonus.Close();
         m_formBonus.Dispose();
         m_formBonus = null;
         m_iBonusInterval = 0;
