@@ -55,9 +55,10 @@ namespace Shapes
 				}
                 // must call this! Score/level presets are required first
                 score.Load((int)options.GetLevel(), options.GetMaxScores());
+                // The place the score takes, asked before it is added.
+                int iListIndex = score.GetScoreIndex(GetScore());
                 score.AddScore(GetScore(), options.GetPlayerName());
                 score.Save();
-                int iListIndex = score.GetScoreIndex(GetScore());
 
                 string strDialog;
                 string strTitle = MainForm.m_resourcer.GetString( "IDS_GAME_NAME" );
@@ -71,7 +72,8 @@ namespace Shapes
                 else
                 {
 	                string strMsg = MainForm.m_resourcer.GetString( "IDS_GAMEOVER_INLIST" );
-                    strDialog = string.Format(strMsg, options.GetPlayerName(), GetScore(), iListIndex );
+                    // Counted from 1 for the player.
+                    strDialog = string.Format(strMsg, options.GetPlayerName(), GetScore(), iListIndex + 1 );
                 }
 				if (DialogResult.Yes == MessageBox.Show(strDialog, strTitle, MessageBoxButtons.YesNo, MessageBoxIcon.Question))
 				{   // show scores
@@ -441,8 +443,14 @@ namespace Shapes
         public void Restore(string strFileName, Rectangle rectClient)
         {
             // The whole game state, including the matrix and the undo list, is replaced by the
-            // deserialized object.
-            m_gameSerial = CGameSerializable.DeSerialize(strFileName);
+            // deserialized object. A file that is no saved game gives null, after DeSerialize has
+            // said so, and the game stays as it is.
+            CGameSerializable gameSerial = CGameSerializable.DeSerialize(strFileName);
+            if (null == gameSerial)
+            {
+                return;
+            }
+            m_gameSerial = gameSerial;
 
 	        LayoutWindow( rectClient );
             // Event subscribers are not serialized, so the restored matrix has to be subscribed

@@ -84,9 +84,8 @@ namespace Shapes
 				m_bDoubleTap = ((int)rkOptions.GetValue("DoubleTap", 0) == 1) ? true : false;
                 m_eShapeType = (ShapeType)rkOptions.GetValue("ShapeType", (int)ShapeType.estCircle);
 				
-                // This default applies only when the key exists but has no ColorBkgrnd value;
-                // without the key, Init leaves Cornsilk.
-                m_colorBkgrnd = Color.FromArgb((int)rkOptions.GetValue("ColorBkgrnd", Color.Aqua.ToArgb()));
+                // The same default as Init's, for a key that holds other values but no colour.
+                m_colorBkgrnd = Color.FromArgb((int)rkOptions.GetValue("ColorBkgrnd", Color.Cornsilk.ToArgb()));
 
                 m_iMaxScores = (int)rkOptions.GetValue("MaxScores", (int)MaxScore.MaxScoresSuggested);
                 m_strPlayerName = (string)rkOptions.GetValue("PName", "Player");

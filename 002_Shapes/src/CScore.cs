@@ -40,6 +40,8 @@ namespace Shapes
 		{
 			m_iLevel = iLevel;
 			m_iMaxScores = iMaxScores;
+			// Emptied first, so no slot keeps an entry of the level loaded before.
+			InitScoreItemArray();
 
 			// Each level has its own subkey, named by its integer value.
 			string strRegKey = string.Format(@"Software\Tortavio Software\Shapes\Score\{0}", m_iLevel);
@@ -47,7 +49,6 @@ namespace Shapes
 			RegistryKey rkScore = Registry.CurrentUser.OpenSubKey(strRegKey);
             if (null == rkScore)
 			{
-				InitScoreItemArray();
 				return false;
 			}
 

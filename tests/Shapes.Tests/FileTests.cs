@@ -8,10 +8,17 @@ using Xunit;
 /// <summary>Saving and opening games, and the serialization helpers.</summary>
 public class FileTests : GameTest
 {
-    /// <summary>Types the file's full name into the next file dialog and presses Open.</summary>
-    private void PickFile(string strName)
+    /// <summary>
+    /// Types the file's full name into the next file dialog and presses Open; next, if given,
+    /// runs before the press (to answer what the open shows).
+    /// </summary>
+    private void PickFile(string strName, System.Action next = null)
     {
-        Answer("Open", f => Find<ComboBox>(f, c => ComboBoxStyle.DropDown == c.DropDownStyle).Text = Path.Combine(m_strFolder, strName));
+        Answer("Open", f =>
+        {
+            Find<ComboBox>(f, c => ComboBoxStyle.DropDown == c.DropDownStyle).Text = Path.Combine(m_strFolder, strName);
+            if (null != next) next();
+        });
     }
 
     [Fact]
@@ -91,6 +98,22 @@ public class FileTests : GameTest
         Answer("Cancel");
         Toolbar(form, "tbBtnOpen");
         Assert.Null(form.m_game);
+    }
+
+    [Fact]
+    public void OpenGame_AFileThatIsNoSavedGame_ShowsTheError_AndTheGameGoesOn()
+    {
+        MainForm form = StartEasy(OneGroup);
+        File.WriteAllText("text.shp", "no saved game");
+        string strMessage = null;
+        PickFile("text.shp", () => Answer("OK", box => strMessage = MessageText(box)));
+
+        Click(form, "miOpen_Click");
+
+        Assert.StartsWith("The serialization process failed.", strMessage);
+        Fill(Matrix(form.m_game), OneGroup);
+        ClickCell(form, 4, 0);
+        Assert.Equal(6, form.m_game.GetScore());
     }
 
     [Fact]

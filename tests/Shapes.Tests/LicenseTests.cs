@@ -30,12 +30,12 @@ public class LicenseTests : GameTest
     public void LicenseDialog_AWrongKey_ShowsAMessage_AndTheDialogStays()
     {
         FormLicense dialog = new FormLicense(LicenseConstants.EnumProductLine.eplShapes, false, null);
-        string strMessage = null;
+        string strMessage = null, strTitle = null;
         bool bStayed = false;
         OnModal(f =>
         {
             Find<TextBox>(f).Text = "WRONG";
-            Answer("OK", box => strMessage = MessageText(box));
+            Answer("OK", box => { strMessage = MessageText(box); strTitle = box.Text; });
             Press(f, "OK");
             Then(f, () => { bStayed = f.Visible; Press(f, "Cancel"); });
         });
@@ -43,6 +43,7 @@ public class LicenseTests : GameTest
         Assert.Equal(DialogResult.Cancel, dialog.ShowDialog());
 
         Assert.StartsWith("You have entered a wrong product license", strMessage);
+        Assert.Equal("Tortavio Shapes", strTitle);
         Assert.True(bStayed);
         Assert.False(License().LicenseFNameExist());
     }

@@ -45,6 +45,8 @@ public class OptionsTests : GameTest
         CScore moderate = new CScore();
         moderate.Load((int)COptions.Level.Moderate, 8);
         moderate.AddScore(7, "Cid");
+        moderate.AddScore(5, "Dan");
+        moderate.AddScore(3, "Eve");
         moderate.Save();
         MainForm form = StartGame();
         string[] tabs = null, moderateRows = null, easyRows = null, afterDelete = null;
@@ -72,7 +74,7 @@ public class OptionsTests : GameTest
         Click(form, "miScores_Click");
 
         Assert.Equal(new[] { "Easy", "Moderate", "Hard" }, tabs);
-        Assert.Equal(new[] { "1. Cid 7" }, moderateRows);
+        Assert.Equal(new[] { "1. Cid 7", "2. Dan 5", "3. Eve 3" }, moderateRows);
         Assert.Equal(new[] { "1. Bob 90", "2. Ann 40" }, easyRows);
         Assert.Equal(2, iSelected);
         Assert.Equal(0, iUnselected);

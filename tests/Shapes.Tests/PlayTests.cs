@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Windows.Forms;
 using Shapes;
@@ -61,6 +62,26 @@ public class PlayTests : GameTest
         Assert.NotSame(game, form.m_game);
         Assert.Equal(0, form.m_game.GetScore());
         Assert.Equal(25, form.m_game.GetShapesLeft());
+    }
+
+    [Fact]
+    public void EndOfGame_AScoreInTheLastPlaceIsReportedThere_BelowAFullListItIsNotInIt()
+    {
+        CScore score = new CScore();
+        score.Load((int)COptions.Level.Easy, 8);
+        for (int i = 1; i <= 7; i++) score.InsertScore(100 * i, "P" + i, i, false);
+        score.Save();
+        MainForm form = StartEasy(LastMove);
+        List<string> messages = new List<string>();
+        Answer("No", box => messages.Add(MessageText(box)));
+        ClickCell(form, 0, 1);
+
+        Fill(Matrix(form.m_game), LastMove);
+        Answer("No", box => messages.Add(MessageText(box)));
+        ClickCell(form, 0, 1);
+
+        Assert.Contains("you currently are in position #8 of", messages[0]);
+        Assert.Contains("but unfortunately you are not in the highest scores list", messages[1]);
     }
 
     [Fact]

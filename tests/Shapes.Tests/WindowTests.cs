@@ -76,5 +76,6 @@ public class WindowTests : GameTest
         MainForm next = Show(new MainForm());
 
         Assert.Equal(new Rectangle(120, 90, 500, 560), next.Bounds);
+        Assert.Equal(Color.Cornsilk.ToArgb(), next.BackColor.ToArgb());
     }
 }

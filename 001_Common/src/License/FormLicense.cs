@@ -304,7 +304,8 @@ namespace Common.License
                 System.Windows.Forms.MessageBox.Show(
                        "You have entered a wrong product license. Please enter the license" +
                     " key provided by Tortavio Software.", 
-                       LicenseConstants.TORTAVIO_JEUDETAQUIN);
+                       LicenseConstants.EnumProductLine.eplJeuDeTaquin == _enumProdLic ?
+                       LicenseConstants.TORTAVIO_JEUDETAQUIN : LicenseConstants.TORTAVIO_SHAPES);
 
                 return false;
             }
