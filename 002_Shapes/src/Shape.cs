@@ -72,10 +72,9 @@ namespace Shapes
             // outline.
             pgbr.CenterColor = Color.White;
             pgbr.SurroundColors = new Color[] { m_Color };
-            // FillRectangle covers the whole bounding box, but a PathGradientBrush paints nothing
-            // outside its own path, so only the ellipse shows; the outline comes from the brush,
-            // not the fill call.
-            grfx.FillRectangle(pgbr, m_rectShape);
+            // Only the brush's own path is filled, so the cell around the ellipse keeps the
+            // background.
+            grfx.FillPath(pgbr, pth);
         }
 
         private void DrawStar(Graphics grfx)
@@ -97,7 +96,7 @@ namespace Shapes
             PathGradientBrush pgbr = new PathGradientBrush(pntElements);
             pgbr.CenterColor = Color.White;
             pgbr.SurroundColors = new Color[] { m_Color };
-            grfx.FillRectangle(pgbr, m_rectShape);
+            grfx.FillPolygon(pgbr, pntElements);
         }
 
         private void DrawTriangle(Graphics grfx)
@@ -112,7 +111,7 @@ namespace Shapes
             PathGradientBrush pgbr = new PathGradientBrush(pntElements);
             pgbr.CenterColor = Color.White;
             pgbr.SurroundColors = new Color[] { m_Color };
-            grfx.FillRectangle(pgbr, m_rectShape);
+            grfx.FillPolygon(pgbr, pntElements);
         }
 
         private void DrawSquare(Graphics grfx)
@@ -123,8 +122,7 @@ namespace Shapes
             pgbr.CenterColor = Color.White;
             pgbr.SurroundColors = new Color[] { m_Color };
             // The fill rectangle is inset by one pixel on each side, so a 40x40 cell fills 38x38
-            // starting at (X+1, Y+1); the other shapes fill the full rectangle and rely on the
-            // brush outline.
+            // starting at (X+1, Y+1); the other shapes fill their own outline.
             Rectangle rect = new Rectangle(m_rectShape.X + 1, m_rectShape.Y + 1,m_rectShape.Width - 2,m_rectShape.Height - 2);
             grfx.FillRectangle(pgbr, rect);
         }
@@ -161,7 +159,7 @@ namespace Shapes
             pgBr.CenterColor = Color.White;
             pgBr.SurroundColors = new Color[] { m_Color };
 
-            grfx.FillRectangle(pgBr, m_rectShape);
+            grfx.FillPolygon(pgBr, pntElements);
         }
 
         private void DrawX(Graphics grfx)
@@ -231,7 +229,7 @@ namespace Shapes
             PathGradientBrush pgbr = new PathGradientBrush(pntElements);
             pgbr.CenterColor = Color.White;
             pgbr.SurroundColors = new Color[] { m_Color };
-            grfx.FillRectangle(pgbr, m_rectShape);
+            grfx.FillPolygon(pgbr, pntElements);
         }
 
         private void DrawDiamond(Graphics grfx)
@@ -246,7 +244,7 @@ namespace Shapes
             PathGradientBrush pgbr = new PathGradientBrush(pntElements);
             pgbr.CenterColor = Color.White;
             pgbr.SurroundColors = new Color[] { m_Color };
-            grfx.FillRectangle(pgbr, m_rectShape);
+            grfx.FillPolygon(pgbr, pntElements);
         }
 
         private void DrawHexagon(Graphics grfx)
@@ -279,7 +277,7 @@ namespace Shapes
             PathGradientBrush pgbr = new PathGradientBrush(pntElements);
             pgbr.CenterColor = Color.White;
             pgbr.SurroundColors = new Color[] { m_Color };
-            grfx.FillRectangle(pgbr, m_rectShape);
+            grfx.FillPolygon(pgbr, pntElements);
         } 
         /// <summary>
         /// A new COptions is built on every call and asked for the colour at iColor; the AliceBlue

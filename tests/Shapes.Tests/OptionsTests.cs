@@ -184,6 +184,31 @@ public class OptionsTests : GameTest
     }
 
     [Fact]
+    public void Shapes_EachTypeIsDrawnInItsOwnOutline_TheCellAroundItKeepsTheBackground()
+    {
+        MainForm form = StartGame();
+        Rectangle cell = new Rectangle(form.m_game.GetGameRect().Location, new Size(form.m_game.GetShapeWidth(), form.m_game.GetShapeHeight()));
+        foreach (COptions.ShapeType type in new[] { COptions.ShapeType.estCircle, COptions.ShapeType.estStar, COptions.ShapeType.estTriangle,
+            COptions.ShapeType.estX, COptions.ShapeType.estDiamond, COptions.ShapeType.estClepsydra, COptions.ShapeType.estHexagon })
+        {
+            COptions options = new COptions();
+            options.SetShapeType(type);
+            options.SaveShapeType();
+            using (Bitmap board = new Bitmap(form.ClientSize.Width, form.ClientSize.Height))
+            {
+                using (Graphics g = Graphics.FromImage(board))
+                {
+                    g.Clear(form.BackColor);
+                    form.m_game.OnDraw(g);
+                }
+                int iBackground = Enumerable.Range(cell.Left, cell.Width).SelectMany(x => Enumerable.Range(cell.Top, cell.Height)
+                    .Where(y => board.GetPixel(x, y).ToArgb() == form.BackColor.ToArgb())).Count();
+                Assert.True(iBackground > cell.Width * cell.Height / 10, type + ": " + iBackground);
+            }
+        }
+    }
+
+    [Fact]
     public void Options_DefaultsWithNothingStored_SavedValuesReadBack_ALevelOutOfRangeIsReportedFalse()
     {
         COptions options = new COptions();
