@@ -93,7 +93,7 @@ namespace Shapes
             lblDeveloped.Font = new Font("Microsoft Sans Serif", 11.25F, FontStyle.Bold, GraphicsUnit.Point, (byte)0);
             lblDeveloped.Location = new Point(56, 40);
             lblDeveloped.Name = "lblDeveloped";
-            lblDeveloped.Size = new Size(160, 16);
+            lblDeveloped.Size = new Size(160, 20);
             lblDeveloped.TabIndex = 3;
             lblDeveloped.Text = "Tortavio Software";
             // 

@@ -25,9 +25,11 @@ public class HelpTests : GameTest
         string strOpened = Browser("www.nicerasoftware.example");
         MainForm form = StartGame();
         string strTitle = null;
+        Label developed = null;
         Answer("OK", f =>
         {
             strTitle = f.Text;
+            developed = Find<Label>(f, l => "Tortavio Software" == l.Text);
             LinkLabel link = Find<LinkLabel>(f);
             Call(f, "linkLabel1_LinkClicked", link, new LinkLabelLinkClickedEventArgs(link.Links[0]));
         });
@@ -35,6 +37,7 @@ public class HelpTests : GameTest
         Click(form, "miAbout_Click");
 
         Assert.Equal("About Shapes", strTitle);
+        Assert.True(developed.Height >= developed.Font.Height, "the company name fits its label");
         Assert.Equal("www.nicerasoftware.example", WaitForFile(strOpened));
     }
 
