@@ -335,6 +335,8 @@ namespace Shapes
 			// 
 			this.miOpen.Index = 1;
 			this.miOpen.Text = "&Open\tCtrl+O";
+			this.miOpen.Shortcut = System.Windows.Forms.Shortcut.CtrlO;
+			this.miOpen.ShowShortcut = false;
 			this.miOpen.Click += new System.EventHandler(this.miOpen_Click);
 			// 
 			// miAbout
@@ -347,6 +349,8 @@ namespace Shapes
 			// 
 			this.miUndo.Index = 0;
 			this.miUndo.Text = "&Undo\tCtrl+U";
+			this.miUndo.Shortcut = System.Windows.Forms.Shortcut.CtrlU;
+			this.miUndo.ShowShortcut = false;
 			this.miUndo.Click += new System.EventHandler(this.miUndo_Click);
 			// 
 			// mipopHelp
@@ -372,6 +376,8 @@ namespace Shapes
 			// 
 			this.miRedo.Index = 1;
 			this.miRedo.Text = "&Redo\tCtrl+R";
+			this.miRedo.Shortcut = System.Windows.Forms.Shortcut.CtrlR;
+			this.miRedo.ShowShortcut = false;
 			this.miRedo.Click += new System.EventHandler(this.miRedo_Click);
 			// 
 			// menuItem3
@@ -395,6 +401,8 @@ namespace Shapes
 			// 
 			this.miSave.Index = 2;
 			this.miSave.Text = "&Save\tCtrl+S";
+			this.miSave.Shortcut = System.Windows.Forms.Shortcut.CtrlS;
+			this.miSave.ShowShortcut = false;
 			this.miSave.Click += new System.EventHandler(this.miSave_Click);
 			// 
 			// miColors
@@ -419,12 +427,16 @@ namespace Shapes
 			// 
 			this.miNew.Index = 0;
 			this.miNew.Text = "&New\tCtrl+N";
+			this.miNew.Shortcut = System.Windows.Forms.Shortcut.CtrlN;
+			this.miNew.ShowShortcut = false;
 			this.miNew.Click += new System.EventHandler(this.miNew_Click);
 			// 
 			// miClose
 			// 
 			this.miClose.Index = 3;
 			this.miClose.Text = "&Close\tCtrl+c";
+			this.miClose.Shortcut = System.Windows.Forms.Shortcut.CtrlC;
+			this.miClose.ShowShortcut = false;
 			this.miClose.Click += new System.EventHandler(this.miClose_Click);
 			// 
 			// menuItem1

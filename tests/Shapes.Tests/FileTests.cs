@@ -28,7 +28,7 @@ public class FileTests : GameTest
         ClickCell(form, 4, 0);
         PickFile("saved.shp");
 
-        Click(form, "miSave_Click");
+        Key(form, Keys.Control | Keys.S);
 
         CGameSerializable saved = CGameSerializable.DeSerialize(Path.Combine(m_strFolder, "saved.shp"));
         Assert.Equal(Rows(Matrix(form.m_game)), Rows(saved.m_pMatrix));
@@ -61,7 +61,7 @@ public class FileTests : GameTest
         string strQuestion = null;
         OnModal(box => { strQuestion = MessageText(box); PickFile("ann.shp"); Press(box, "Yes"); });
 
-        Click(form, "miOpen_Click");
+        Key(form, Keys.Control | Keys.O);
 
         Assert.Equal("Save current game?", strQuestion);
         Assert.Equal(active, Rows(CGameSerializable.DeSerialize("ShpFile1.shp").m_pMatrix));

@@ -130,6 +130,12 @@ public abstract class GameTest : IDisposable
         return ((ToolBarButton)Get(form, strButton)).Enabled;
     }
 
+    /// <summary>A key press as the form's key processing gets it, where menu shortcuts act.</summary>
+    protected static void Key(MainForm form, Keys keys)
+    {
+        Call(form, "ProcessCmdKey", Message.Create(form.Handle, 0x0100, (IntPtr)(int)(keys & Keys.KeyCode), IntPtr.Zero), keys);
+    }
+
     protected static void Toolbar(MainForm form, string strButton)
     {
         Call(form, "toolBarMain_ButtonClick", Get(form, "toolBarMain"),

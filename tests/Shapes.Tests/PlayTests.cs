@@ -128,11 +128,11 @@ public class PlayTests : GameTest
         Assert.False(Enabled(form, "tbBtnUndo"));
 
         Toolbar(form, "tbBtnRedo");
-        Click(form, "miRedo_Click");
+        Key(form, Keys.Control | Keys.R);
         Assert.Equal(iSecond, form.m_game.GetScore());
         Assert.False(Enabled(form, "tbBtnRedo"));
 
-        Click(form, "miUndo_Click");
+        Key(form, Keys.Control | Keys.U);
         ClickCell(form, 3, 0);
         Assert.False(Enabled(form, "tbBtnRedo"));
         Assert.Equal(2, form.m_game.GetRedoUndo().GetCount());
@@ -145,7 +145,7 @@ public class PlayTests : GameTest
         ClickCell(form, 4, 0);
         CGame game = form.m_game;
 
-        Click(form, "miNew_Click");
+        Key(form, Keys.Control | Keys.N);
         Assert.NotSame(game, form.m_game);
         Assert.Equal(0, form.m_game.GetScore());
         Assert.Equal(25, form.m_game.GetShapesLeft());
@@ -162,7 +162,7 @@ public class PlayTests : GameTest
         MainForm form = StartEasy(OneGroup);
         ClickCell(form, 4, 0);
 
-        Toolbar(form, "tbBtnClose");
+        Key(form, Keys.Control | Keys.C);
 
         Assert.Null(form.m_game);
         foreach (string strButton in new[] { "tbBtnSave", "tbBtnClose", "tbBtnUndo", "tbBtnRedo" })
@@ -170,7 +170,7 @@ public class PlayTests : GameTest
         foreach (string strItem in new[] { "miSave", "miClose", "miUndo", "miRedo" })
             Assert.False(((MenuItem)Get(form, strItem)).Enabled);
 
-        Click(form, "miClose_Click");
+        Toolbar(form, "tbBtnClose");
         Assert.Null(form.m_game);
     }
 }
