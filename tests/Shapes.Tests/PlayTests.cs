@@ -139,7 +139,7 @@ public class PlayTests : GameTest
     }
 
     [Fact]
-    public void NewGame_FromTheMenuAndTheToolbar_StartsAFullBoardAtZero()
+    public void NewGame_FromTheMenuKeyAndTheToolbar_StartsAFullBoardAtZero()
     {
         MainForm form = StartEasy(OneGroup);
         ClickCell(form, 4, 0);
