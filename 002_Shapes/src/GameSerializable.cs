@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 
 using System.Windows.Forms;
 using System.IO;
@@ -41,10 +42,11 @@ namespace Shapes
 		public void Serialize( string strFileName ) {
 			try
 			{
-				FileStream s = new FileStream( strFileName, FileMode.Create);
-				BinaryFormatter f = new BinaryFormatter();
-				f.Serialize(s, this);
-				s.Close();
+				using (FileStream s = new FileStream( strFileName, FileMode.Create))
+				{
+					BinaryFormatter f = new BinaryFormatter();
+					f.Serialize(s, this);
+				}
 			}
 			catch( SerializationException e )
 			{
@@ -59,10 +61,13 @@ namespace Shapes
 
 			try
 			{
-				FileStream s = new FileStream( strFileName, FileMode.Open);
-				BinaryFormatter f = new BinaryFormatter();
-				pSRet = (CGameSerializable) f.Deserialize(s);
-				s.Close();
+				using (FileStream s = new FileStream( strFileName, FileMode.Open))
+				{
+					BinaryFormatter f = new BinaryFormatter();
+					// The binder accepts only the types a saved game consists of.
+					f.Binder = new CGameBinder();
+					pSRet = (CGameSerializable) f.Deserialize(s);
+				}
 			}
 			catch( SerializationException e )
 			{
@@ -72,6 +77,26 @@ namespace Shapes
 			}
 
 			return pSRet;
+		}
+
+		// only the types a saved game consists of may be read back
+		private sealed class CGameBinder : SerializationBinder
+		{
+			private static readonly Type[] m_aTypes = { typeof(CGameSerializable), typeof(CMatrix), typeof(int[]),
+				typeof(CRedoUndo), typeof(CScoreMoves), typeof(CFromTo), typeof(ArrayList), typeof(object[]),
+				typeof(COptions.Level), typeof(COptions.ShapeType) };
+
+			public override Type BindToType(string assemblyName, string typeName)
+			{
+				foreach (Type type in m_aTypes)
+				{
+					if (typeName == type.FullName)
+					{
+						return type;
+					}
+				}
+				throw new SerializationException("Unexpected type in saved game: " + typeName);
+			}
 		}
 	}
 

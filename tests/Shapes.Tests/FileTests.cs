@@ -1,6 +1,7 @@
 using System.Collections;
 using System.IO;
 using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
 using Shapes;
 using Xunit;
@@ -105,12 +106,17 @@ public class FileTests : GameTest
     {
         MainForm form = StartEasy(OneGroup);
         File.WriteAllText("text.shp", "no saved game");
-        string strMessage = null;
-        PickFile("text.shp", () => Answer("OK", box => strMessage = MessageText(box)));
+        // A file that holds another type is refused by the binder, as a text is by the format.
+        using (FileStream stream = File.Create("version.shp")) new BinaryFormatter().Serialize(stream, new System.Version(1, 0));
+        foreach (string strFile in new[] { "text.shp", "version.shp" })
+        {
+            string strMessage = null;
+            PickFile(strFile, () => Answer("OK", box => strMessage = MessageText(box)));
 
-        Click(form, "miOpen_Click");
+            Click(form, "miOpen_Click");
 
-        Assert.StartsWith("The serialization process failed.", strMessage);
+            Assert.StartsWith("The serialization process failed.", strMessage);
+        }
         Fill(Matrix(form.m_game), OneGroup);
         ClickCell(form, 4, 0);
         Assert.Equal(6, form.m_game.GetScore());
