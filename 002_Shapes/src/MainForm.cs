@@ -525,7 +525,7 @@ namespace Shapes
       // Application.Run is reached only when the licence check in the constructor passed.
       if (IsLicenseValid() == true)
       {
-        Application.Run(new MainForm());
+        Application.Run(frmMain);
       }
 		}
 		#endregion
