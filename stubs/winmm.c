@@ -7,7 +7,7 @@
 #include <stdio.h>
 #include <unistd.h>
 
-int PlaySound(const char *name, long long module, long long flags)
+int PlaySound(const char *name, void *module, unsigned int flags)
 {
     (void)module;
     (void)flags;

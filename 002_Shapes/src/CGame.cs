@@ -225,7 +225,7 @@ namespace Shapes
                 {
                     // These flags are SND_FILENAME | SND_ASYNC, so the sound plays without
                     // blocking the click handler.
-                    PlaySound("Destroy.wav",0,0x00020001); // SND_FILENAME | SND_ASYNC
+                    PlaySound("Destroy.wav",IntPtr.Zero,0x00020001); // SND_FILENAME | SND_ASYNC
                 }
                 m_bDestroyed = true;
             }
@@ -253,7 +253,7 @@ namespace Shapes
             {
                 if (options.GetSound()) 
                 {
-                    PlaySound("Drop.wav",0,0x00020001); // SND_FILENAME | SND_ASYNC
+                    PlaySound("Drop.wav",IntPtr.Zero,0x00020001); // SND_FILENAME | SND_ASYNC
                 }
                 m_bDropped = true;
             }
@@ -579,6 +579,6 @@ namespace Shapes
         private Rectangle m_rectGame;
         private Rectangle m_rectScore;
         [DllImport("winmm.dll")]
-	    static extern bool PlaySound( string strFName, long lModule, long lSound);
+	    static extern bool PlaySound( string strFName, IntPtr hModule, uint uSound);
 	}
 }
