@@ -1033,12 +1033,14 @@ namespace Shapes
         }
       }
 
+      // A minimized window keeps its normal place and size in RestoreBounds.
+      Rectangle rectBounds = (FormWindowState.Minimized == this.WindowState) ? this.RestoreBounds : this.Bounds;
       try
       {
-        regKey.SetValue("FrmLeft", this.Left);
-        regKey.SetValue("FrmTop", this.Top);
-        regKey.SetValue("FrmWidth", this.Width);
-        regKey.SetValue("FrmHeight", this.Height);
+        regKey.SetValue("FrmLeft", rectBounds.Left);
+        regKey.SetValue("FrmTop", rectBounds.Top);
+        regKey.SetValue("FrmWidth", rectBounds.Width);
+        regKey.SetValue("FrmHeight", rectBounds.Height);
       }
       catch { }
     }
