@@ -555,6 +555,7 @@ namespace Shapes
         // positive score can trigger another bonus round.
         m_game.SetScore(0 < m_iBonusScore ? m_iBonusScore : iScore);
         m_game.DrawScore(g);
+        g.Dispose();
         m_iBonusScore = 0;
       }
 
@@ -844,6 +845,7 @@ namespace Shapes
           Graphics g = this.CreateGraphics();
           Invalidate(m_game.GetPNameRect(g));
           m_game.DrawScoreRect(g);
+          g.Dispose();
         }
       }
     }
@@ -922,6 +924,7 @@ namespace Shapes
 			Graphics g = this.CreateGraphics();
 			this.Invalidate(m_game.GetScoreNumberRect(g));
 			m_game.DrawScore(g);
+			g.Dispose();
 		}
 
 		private void UpdateUndoRedoToolbarBtn()
@@ -1043,6 +1046,7 @@ namespace Shapes
         regKey.SetValue("FrmHeight", rectBounds.Height);
       }
       catch { }
+      regKey.Close();
     }
 
     private void RestoreFormPosition()
@@ -1060,6 +1064,7 @@ namespace Shapes
           this.Height = (int) regKey.GetValue("FrmHeight", 440);
         }
         catch { }
+        regKey.Close();
       }
     }
 
