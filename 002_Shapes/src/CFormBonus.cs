@@ -102,6 +102,11 @@ namespace Shapes
 					this.ClientRectangle.Width - 1, this.ClientRectangle.Height - 1);
 				graphics.DrawRectangle(pen, rect);
 
+				pen.Dispose();
+				graphics.Dispose();
+				format.Dispose();
+				brush.Dispose();
+				font.Dispose();
 			}
 			else
 			{
