@@ -156,6 +156,11 @@ namespace Shapes
 			grfx.DrawString(pScore,font,brush,rfScore, format);
 			RectangleF rfname = new Rectangle(m_rectScore.X+m_rectScore.Width/2, m_rectScore.Y, m_rectScore.Width/2, m_rectScore.Height);
 			grfx.DrawString(pPname,font,brush,rfname, format);
+
+			pen.Dispose();
+			format.Dispose();
+			brush.Dispose();
+			font.Dispose();
 		}
 
         public void DrawScore(Graphics grfx)
@@ -168,6 +173,9 @@ namespace Shapes
 			Rectangle rScore = GetScoreNumberRect(grfx);
             
 			grfx.DrawString(pScore,font,brush,rScore);
+
+			brush.Dispose();
+			font.Dispose();
 		}
 
         public bool LButtonUp(Point point)
@@ -402,6 +410,7 @@ namespace Shapes
 
 	        SizeF textSize = grfx.MeasureString(pScore,font);
 	        SizeF msgSize = grfx.MeasureString(pMsg,font);
+	        font.Dispose();
 
 	        // rect of the Score number
 			Rectangle pRect = new Rectangle((int)(msgSize.Width + SCORE_MARGIN), m_rectScore.Y,
