@@ -75,6 +75,8 @@ namespace Shapes
             // Only the brush's own path is filled, so the cell around the ellipse keeps the
             // background.
             grfx.FillPath(pgbr, pth);
+            pgbr.Dispose();
+            pth.Dispose();
         }
 
         private void DrawStar(Graphics grfx)
@@ -97,6 +99,7 @@ namespace Shapes
             pgbr.CenterColor = Color.White;
             pgbr.SurroundColors = new Color[] { m_Color };
             grfx.FillPolygon(pgbr, pntElements);
+            pgbr.Dispose();
         }
 
         private void DrawTriangle(Graphics grfx)
@@ -112,6 +115,7 @@ namespace Shapes
             pgbr.CenterColor = Color.White;
             pgbr.SurroundColors = new Color[] { m_Color };
             grfx.FillPolygon(pgbr, pntElements);
+            pgbr.Dispose();
         }
 
         private void DrawSquare(Graphics grfx)
@@ -125,6 +129,8 @@ namespace Shapes
             // starting at (X+1, Y+1); the other shapes fill their own outline.
             Rectangle rect = new Rectangle(m_rectShape.X + 1, m_rectShape.Y + 1,m_rectShape.Width - 2,m_rectShape.Height - 2);
             grfx.FillRectangle(pgbr, rect);
+            pgbr.Dispose();
+            pth.Dispose();
         }
 
         private void DrawClepsydra(Graphics grfx)
@@ -160,6 +166,7 @@ namespace Shapes
             pgBr.SurroundColors = new Color[] { m_Color };
 
             grfx.FillPolygon(pgBr, pntElements);
+            pgBr.Dispose();
         }
 
         private void DrawX(Graphics grfx)
@@ -230,6 +237,7 @@ namespace Shapes
             pgbr.CenterColor = Color.White;
             pgbr.SurroundColors = new Color[] { m_Color };
             grfx.FillPolygon(pgbr, pntElements);
+            pgbr.Dispose();
         }
 
         private void DrawDiamond(Graphics grfx)
@@ -245,6 +253,7 @@ namespace Shapes
             pgbr.CenterColor = Color.White;
             pgbr.SurroundColors = new Color[] { m_Color };
             grfx.FillPolygon(pgbr, pntElements);
+            pgbr.Dispose();
         }
 
         private void DrawHexagon(Graphics grfx)
@@ -278,6 +287,7 @@ namespace Shapes
             pgbr.CenterColor = Color.White;
             pgbr.SurroundColors = new Color[] { m_Color };
             grfx.FillPolygon(pgbr, pntElements);
+            pgbr.Dispose();
         } 
         /// <summary>
         /// A new COptions is built on every call and asked for the colour at iColor; the AliceBlue
