@@ -73,10 +73,11 @@ namespace Shapes
         {
             try
             {
-                FileStream fs = new FileStream(strFileName, FileMode.Create);       
-                BinaryFormatter bf = new BinaryFormatter();
-                bf.Serialize(fs, this);
-                fs.Close();
+                using (FileStream fs = new FileStream(strFileName, FileMode.Create))
+                {
+                    BinaryFormatter bf = new BinaryFormatter();
+                    bf.Serialize(fs, this);
+                }
             }
             catch (SerializationException e)
             {
@@ -92,13 +93,14 @@ namespace Shapes
             CMatrix Matrix = null;
             try
             {
-                FileStream fs = new FileStream(strFileName, FileMode.Open);
-                BinaryFormatter bf = new BinaryFormatter();
-                // The binder accepts only CMatrix and int[]. Any other type in the file raises a
-                // SerializationException.
-                bf.Binder = new CMatrixBinder();
-                Matrix = (CMatrix)bf.Deserialize(fs);
-                fs.Close();
+                using (FileStream fs = new FileStream(strFileName, FileMode.Open))
+                {
+                    BinaryFormatter bf = new BinaryFormatter();
+                    // The binder accepts only CMatrix and int[]. Any other type in the file raises
+                    // a SerializationException.
+                    bf.Binder = new CMatrixBinder();
+                    Matrix = (CMatrix)bf.Deserialize(fs);
+                }
             }
             catch(SerializationException e)
             {

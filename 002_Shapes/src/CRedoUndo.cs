@@ -44,14 +44,19 @@ namespace Shapes
 				fs = new FileStream(strFileName, FileMode.Create);
 				
 				BinaryFormatter bf = new BinaryFormatter();
-				// Writes the whole object graph; a FileStream left open by an exception is not
-				// closed here.
+				// Writes the whole object graph.
 				bf.Serialize(fs, this);
-				fs.Close();
 			} 
 			catch (System.Runtime.Serialization.SerializationException sx)
 			{
 				throw sx;
+			}
+			finally
+			{
+				if (null != fs)
+				{
+					fs.Close();
+				}
 			}
 		}
 
@@ -66,11 +71,17 @@ namespace Shapes
 				// The binder limits which types the file may create.
 				bf.Binder = new CUndoRedoBinder();
 				sm = (CScoreMoves) bf.Deserialize(fs);
-				fs.Close();
 			} 
 			catch (System.Runtime.Serialization.SerializationException sx)
 			{
 				throw sx;
+			}
+			finally
+			{
+				if (null != fs)
+				{
+					fs.Close();
+				}
 			}
 			return sm;
 		}
@@ -120,11 +131,17 @@ namespace Shapes
 				
 				BinaryFormatter bf = new BinaryFormatter();
 				bf.Serialize(fs, this);
-				fs.Close();
 			} 
 			catch (System.Runtime.Serialization.SerializationException sx)
 			{
 				throw sx;
+			}
+			finally
+			{
+				if (null != fs)
+				{
+					fs.Close();
+				}
 			}
 		}
 
@@ -138,11 +155,17 @@ namespace Shapes
 				BinaryFormatter bf = new BinaryFormatter();
 				bf.Binder = new CUndoRedoBinder();
 				ft = (CFromTo) bf.Deserialize(fs);
-				fs.Close();
 			} 
 			catch (System.Runtime.Serialization.SerializationException sx)
 			{
 				throw sx;
+			}
+			finally
+			{
+				if (null != fs)
+				{
+					fs.Close();
+				}
 			}
 			return ft;
 		}
@@ -229,17 +252,21 @@ namespace Shapes
 			FileStream fs = null;
 			try 
 			{
-				// OpenOrCreate does not truncate, so when a longer file is overwritten, its old
-				// tail bytes stay after the new data.
-				fs = new FileStream(strFileName, FileMode.OpenOrCreate);
+				fs = new FileStream(strFileName, FileMode.Create);
 			
 				BinaryFormatter bf = new BinaryFormatter();
 				bf.Serialize(fs, this);
-				fs.Close();
 			} 
 			catch (System.Runtime.Serialization.SerializationException sx)
 			{
 				throw sx;
+			}
+			finally
+			{
+				if (null != fs)
+				{
+					fs.Close();
+				}
 			}
 		}
 
@@ -253,11 +280,17 @@ namespace Shapes
 				BinaryFormatter bf = new BinaryFormatter();
 				bf.Binder = new CUndoRedoBinder();
 				rd = (CRedoUndo) bf.Deserialize(fs);
-				fs.Close();
 			} 
 			catch (System.Runtime.Serialization.SerializationException sx)
 			{
 				throw sx;
+			}
+			finally
+			{
+				if (null != fs)
+				{
+					fs.Close();
+				}
 			}
 			return rd;
 		}
