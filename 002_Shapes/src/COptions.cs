@@ -98,8 +98,10 @@ namespace Shapes
 			}
 			catch
 			{
+				rkOptions.Close();
 				return false;
 			}
+			rkOptions.Close();
 
             // A level outside Easy to Hard is kept but reported as false; GetRows, GetColumns and
             // GetColors index the level table with it, so callers must check the result.
@@ -137,8 +139,10 @@ namespace Shapes
 			}
 			catch
 			{
+				rkOptions.Close();
 				return false;
 			}	
+			rkOptions.Close();
 				
 			return true;
 		}
@@ -167,8 +171,10 @@ namespace Shapes
 			}
 			catch
 			{
+				rkOptions.Close();
 				return false;
 			}	
+			rkOptions.Close();
 				
 			return true;
 		}
@@ -191,8 +197,10 @@ namespace Shapes
 			}
 			catch
 			{
+				rkOptions.Close();
 				return false;
 			}	
+			rkOptions.Close();
 				
 			return true;
 		}
