@@ -72,8 +72,7 @@ namespace Shapes
 		{
 			// Get the selected level.
 			COptions options = new COptions();
-			// Moderate stays if no radio button is checked, which happens when the stored level is
-			// none of the three.
+			// Moderate stays if no radio button is checked.
 			COptions.Level level = COptions.Level.Moderate;
 			if( m_radioEasy.Checked )
 				level = COptions.Level.Easy;

@@ -103,10 +103,11 @@ namespace Shapes
 			}
 			rkOptions.Close();
 
-            // A level outside Easy to Hard is kept but reported as false; GetRows, GetColumns and
-            // GetColors index the level table with it, so callers must check the result.
+            // A level outside Easy to Hard is reported as false and replaced by the default, since
+            // GetRows, GetColumns and GetColors index the level table with it.
             if (Level.Easy > m_eLevel || Level.Hard < m_eLevel)
             {
+                m_eLevel = Level.Moderate;
                 return false;
             }
             return true;
