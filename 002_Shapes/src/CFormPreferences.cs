@@ -98,9 +98,9 @@ namespace Shapes
 			}
 			
 			int iScore;
-			// The text box holds at most two characters, so values from 41 to 99 are the ones this
-			// bound rejects.
-			if( !int.TryParse( m_txtScore.Text, out iScore ) || iScore > 40 )
+			// The text box holds at most two characters, so values from -9 to 0 and from 41 to 99
+			// are the ones these bounds reject.
+			if( !int.TryParse( m_txtScore.Text, out iScore ) || iScore < 1 || iScore > 40 )
 			{
 				// Display error box and cancel the click event.
 				string strOriginal = MainForm.m_resourcer.GetString( "IDS_DLGPREFERENCES_INVALIDNBOFGAMES" );
