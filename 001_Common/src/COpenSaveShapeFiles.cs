@@ -44,20 +44,22 @@ namespace Common
 					game.Save(m_strFileSelected);
 				}
 			}
-			OpenFileDialog dlgFile = new OpenFileDialog();
-			dlgFile.Filter = resourcer.GetString("IDS_OPENSAVE_FILTER");
-			dlgFile.Title = resourcer.GetString("IDS_OPENSAVE_OPENTITLE");
-			dlgFile.FileName = resourcer.GetString("IDS_OPENSAVE_TEMPFNAME");
-			dlgFile.CheckFileExists = true;
-			dlgFile.InitialDirectory = @"C:\";
-			dlgFile.DefaultExt = m_strFileExtension;
-			if ( DialogResult.OK == dlgFile.ShowDialog() )
+			using (OpenFileDialog dlgFile = new OpenFileDialog())
 			{
-				m_strFileSelected = dlgFile.FileName;
-			}
-			else
-			{
-				return false;
+				dlgFile.Filter = resourcer.GetString("IDS_OPENSAVE_FILTER");
+				dlgFile.Title = resourcer.GetString("IDS_OPENSAVE_OPENTITLE");
+				dlgFile.FileName = resourcer.GetString("IDS_OPENSAVE_TEMPFNAME");
+				dlgFile.CheckFileExists = true;
+				dlgFile.InitialDirectory = @"C:\";
+				dlgFile.DefaultExt = m_strFileExtension;
+				if ( DialogResult.OK == dlgFile.ShowDialog() )
+				{
+					m_strFileSelected = dlgFile.FileName;
+				}
+				else
+				{
+					return false;
+				}
 			}
 			return true;
 		}
@@ -73,20 +75,22 @@ namespace Common
 			if ( 0 == strFName.Length )
 			{ 
 				// Show dialog asking file name only if strFName is empty!
-				OpenFileDialog dlgFile = new OpenFileDialog();
-				dlgFile.Filter = resourcer.GetString("IDS_OPENSAVE_FILTER");
-				dlgFile.Title = resourcer.GetString("IDS_OPENSAVE_SAVETITLE");
-				dlgFile.FileName = resourcer.GetString("IDS_OPENSAVE_TEMPFNAME");
-				dlgFile.CheckFileExists = false;
-				dlgFile.InitialDirectory = @"C:\";
-				dlgFile.DefaultExt = m_strFileExtension;
-				if ( DialogResult.OK == dlgFile.ShowDialog() )
+				using (SaveFileDialog dlgFile = new SaveFileDialog())
 				{
-					m_strFileSelected = dlgFile.FileName;
-				}
-				else
-				{
-					return false;
+					dlgFile.Filter = resourcer.GetString("IDS_OPENSAVE_FILTER");
+					dlgFile.Title = resourcer.GetString("IDS_OPENSAVE_SAVETITLE");
+					dlgFile.FileName = resourcer.GetString("IDS_OPENSAVE_TEMPFNAME");
+					dlgFile.CheckFileExists = false;
+					dlgFile.InitialDirectory = @"C:\";
+					dlgFile.DefaultExt = m_strFileExtension;
+					if ( DialogResult.OK == dlgFile.ShowDialog() )
+					{
+						m_strFileSelected = dlgFile.FileName;
+					}
+					else
+					{
+						return false;
+					}
 				}
 			}
 			else

@@ -10,12 +10,12 @@ using Xunit;
 public class FileTests : GameTest
 {
     /// <summary>
-    /// Types the file's full name into the next file dialog and presses Open; next, if given,
-    /// runs before the press (to answer what the open shows).
+    /// Types the file's full name into the next file dialog and presses its button; next, if
+    /// given, runs before the press (to answer what the open shows).
     /// </summary>
-    private void PickFile(string strName, System.Action next = null)
+    private void PickFile(string strName, System.Action next = null, string strButton = "Open")
     {
-        Answer("Open", f =>
+        Answer(strButton, f =>
         {
             Find<ComboBox>(f, c => ComboBoxStyle.DropDown == c.DropDownStyle).Text = Path.Combine(m_strFolder, strName);
             if (null != next) next();
@@ -27,7 +27,7 @@ public class FileTests : GameTest
     {
         MainForm form = StartEasy(OneGroup);
         ClickCell(form, 4, 0);
-        PickFile("saved.shp");
+        PickFile("saved.shp", null, "Save");
 
         Key(form, Keys.Control | Keys.S);
 
