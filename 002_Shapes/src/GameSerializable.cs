@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 
 using System.Windows.Forms;
 using System.IO;
@@ -83,7 +82,6 @@ namespace Shapes
 		private sealed class CGameBinder : SerializationBinder
 		{
 			private static readonly Type[] m_aTypes = { typeof(CGameSerializable), typeof(CMatrix), typeof(int[]),
-				typeof(CRedoUndo), typeof(CScoreMoves), typeof(CFromTo), typeof(ArrayList), typeof(object[]),
 				typeof(COptions.Level), typeof(COptions.ShapeType) };
 
 			public override Type BindToType(string assemblyName, string typeName)
@@ -95,7 +93,8 @@ namespace Shapes
 						return type;
 					}
 				}
-				throw new SerializationException("Unexpected type in saved game: " + typeName);
+				// The undo list's types are the ones its own binder admits; it refuses any other.
+				return new CUndoRedoBinder().BindToType(assemblyName, typeName);
 			}
 		}
 	}
